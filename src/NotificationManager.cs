@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Calnevan.HoroSchool;
-using Calnevan.HoroSchool.Model.Object;
 using Calnevan.HoroSchool.Statisitc;
 
 namespace Calnevan.Notification {

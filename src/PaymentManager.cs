@@ -6,7 +6,6 @@ using System.Xml;
 using UnityEngine;
 using Calnevan;
 using Calnevan.Events;
-using Calnevan.Sort;
 using Calnevan.Ui;
 using Calnevan.Utils;
 

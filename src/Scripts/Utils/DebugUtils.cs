@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+namespace Calnevan.Utils;
 
 public static class DebugUtils
 {

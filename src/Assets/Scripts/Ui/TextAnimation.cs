@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 
 using Calnevan.Ui;
-using Calnevan.Animation;
 
 namespace Calnevan.HoroSchool.Ui
 {

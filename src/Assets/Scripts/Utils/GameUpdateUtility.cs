@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;
 
-using Calnevan.Xml;
 using Calnevan.Events;
-using Calnevan.Net;
 using Calnevan.Utils;
 using Calnevan.HoroSchool.GameQuestion;
 using Calnevan.HoroSchool.Advertisement;

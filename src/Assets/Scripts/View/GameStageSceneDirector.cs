@@ -4,7 +4,6 @@ using System.Collections;
 using UnityEngine;
 using Calnevan.Events;
 using Calnevan.Ui;
-using Calnevan.Audio;
 using Calnevan.Utils;
 using Calnevan.HoroSchool.GameQuestion;
 using Calnevan.HoroSchool.Statisitc;

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 using Calnevan.Ui;
-using Calnevan.HoroSchool.Model;
 using Calnevan.HoroSchool.GameQuestion;
 using Calnevan.HoroSchool.Events;
-using Calnevan.HoroSchool.Model.Object;
 using Calnevan.Sound;
 
 namespace Calnevan.HoroSchool.View {

@@ -1,0 +1,10 @@
+namespace Calnevan.HoroSchool.GameQuestion
+{
+    public enum QuestionChoiceType
+    {
+        ENGLISH,
+        CHINESE,
+        NUMBER,
+        SYMBOL
+    }
+}

@@ -1,0 +1,88 @@
+// Stand-in for the Unity engine's Application and Resources (UnityEngine): an Android phone; the scenes come from the player's table.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork,
+    }
+
+    public static class Application
+    {
+        private static string s_StreamingAssetsPath;
+
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        // The checkout's src/Assets/StreamingAssets: the first folder above the program (else above the working
+        // directory, for a build outside the checkout) that has src/Assets.
+        public static string streamingAssetsPath
+        {
+            get
+            {
+                foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+                {
+                    for (DirectoryInfo dir = new DirectoryInfo(start); s_StreamingAssetsPath == null && dir != null; dir = dir.Parent)
+                    {
+                        if (Directory.Exists(Path.Combine(dir.FullName, "src", "Assets")))
+                        {
+                            s_StreamingAssetsPath = Path.Combine(dir.FullName, "src", "Assets", "StreamingAssets");
+                        }
+                    }
+                }
+                return s_StreamingAssetsPath ?? Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+            }
+        }
+
+        // Beside the PlayerPrefs file, outside the checkout.
+        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath));
+
+        // Nothing is drawn, so the picture written is a blank one (1x1 PNG), in persistentDataPath as on a phone.
+        public static void CaptureScreenshot(string filename)
+        {
+            string path = Path.Combine(persistentDataPath, filename);
+            File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
+            Console.WriteLine("Application.CaptureScreenshot: " + path);
+        }
+
+        // Takes effect at the end of the frame.
+        public static void LoadLevel(string name)
+        {
+            Engine.s_PendingLevel = name;
+        }
+
+        public static void Quit()
+        {
+            Console.WriteLine("Application.Quit");
+            Engine.QuitRequested = true;
+        }
+
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("Application.OpenURL: " + url);
+        }
+    }
+
+    public static class Resources
+    {
+        // The prefabs are not written: an empty one, outside the scene (Instantiate clones it into the scene).
+        public static Object Load(string path)
+        {
+            return new GameObject(path.Substring(path.LastIndexOf('/') + 1), null, true);
+        }
+    }
+}

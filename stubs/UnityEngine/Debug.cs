@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine's Debug (UnityEngine): the log goes to standard output.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) { Console.Out.WriteLine(message); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+    }
+}
