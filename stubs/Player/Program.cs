@@ -16,28 +16,34 @@ public static class Program
         Engine.Run(1);
 
         string line;
-        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && Execute(line))
         {
-            line = line.Trim();
-            int space = line.IndexOf(' ');
-            string command = space < 0 ? line : line.Substring(0, space);
-            if (command == "quit")
-            {
-                break;
-            }
-            float seconds;
-            try
-            {
-                seconds = Do(command, space < 0 ? "" : line.Substring(space + 1).Trim());
-            }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
-            {
-                Console.WriteLine("Bad command: " + line);
-                continue;
-            }
-            Engine.Run(seconds);
         }
         return 0;
+    }
+
+    // Reads one command line and runs the game after it; false on quit.
+    public static bool Execute(string line)
+    {
+        line = line.Trim();
+        int space = line.IndexOf(' ');
+        string command = space < 0 ? line : line.Substring(0, space);
+        if (command == "quit")
+        {
+            return false;
+        }
+        float seconds;
+        try
+        {
+            seconds = Do(command, space < 0 ? "" : line.Substring(space + 1).Trim());
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        {
+            Console.WriteLine("Bad command: " + line);
+            return true;
+        }
+        Engine.Run(seconds);
+        return true;
     }
 
     // Does one command; gives the game time to run after it.
@@ -104,7 +110,7 @@ public static class Program
     }
 
     // The object at PATH from the scene's roots (an active one first), without making placeholders.
-    private static GameObject Lookup(string path)
+    public static GameObject Lookup(string path)
     {
         GameObject found = null;
         foreach (string part in path.Trim('/').Split('/'))
