@@ -386,7 +386,7 @@ namespace Calnevan.HoroSchool.View {
 				float t = MAP_SCROLL_LIMIT_TOP - (m_Camera.transform.position.y + m_MovePosition.y);
 
 				if (t > 0) {
-					m_MovePosition.y -= t;
+					m_MovePosition.y += t;
 					m_SlowFactor = 0;
 				}
 

@@ -944,13 +944,13 @@ namespace Calnevan.HoroSchool.View
 		/// <param name="args">Arguments.</param>
 		private void TrashItemButtonHandler(MonoBehaviour sender, EventArgs args)
 		{
-			int picNumber = this.m_GameLogicManager.UseItem(CostEffectiveItems.REMOVE_WRNOG_CHOICE);
-			
 			if(this.m_PlayerManager.Coin < this.m_ItemManager.RemoveWrongChoiceItemCost)
 			{
 				this.m_LackOfCoinDialog.Show();
 				return;
 			}
+			
+			int picNumber = this.m_GameLogicManager.UseItem(CostEffectiveItems.REMOVE_WRNOG_CHOICE);
 
 			if (picNumber == -1)
 			{
