@@ -14,7 +14,7 @@ public static class Game
     private static readonly StringBuilder s_Errors = new StringBuilder();
     private static readonly string s_Folder = Path.Combine(Path.GetTempPath(), "horoschool-tests-" + Environment.ProcessId);
 
-    public static readonly GameServer.Server Server;
+    public static GameServer.Server Server { get; private set; }
 
     static Game()
     {
@@ -29,6 +29,20 @@ public static class Game
     private static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string file = "")
     {
         return Path.GetDirectoryName(file);
+    }
+
+    // The server stand-in stops while the action runs (a test's own server may take its port), then starts again.
+    public static void WithoutServer(Action action)
+    {
+        Server.Stop();
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Server = GameServer.Server.Start();
+        }
     }
 
     // What the game printed since the last Start or Clear.

@@ -145,6 +145,7 @@ public class GameStageTests
         Vector3 choice = Game.Find(D + "choices/0").transform.position;
         Assert.Equal(new[] { slot.x, slot.y }, new[] { choice.x, choice.y });
         Assert.Equal(5, player.Coin);
+        Assert.Equal("5", Game.Text(D + "PlayerMoneyLabel/RemainingCoinText"));
 
         Game.Do("click " + D + "ItemButtonGroup/TrashButtonGroup/TrashButton");
         int[] hidden = Enumerable.Range(0, 12).Where(i => !Game.IsActive(D + "choices/" + i)).ToArray();

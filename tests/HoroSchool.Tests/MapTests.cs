@@ -140,6 +140,7 @@ public class MapTests
         Game.Do("click " + Map + "AddCoinButton");
         Game.Do("click " + Map + "PurchaseDialog/coin1/Button");
         Assert.Equal(100, PlayerManager.GetInstance().Coin);
+        Assert.Equal("100", Game.Text(Map + "PlayerMoneyLabel/RemainingCoinText"));
         Assert.Equal(posts + 1, Game.Server.StatisticPosts.Count);
         Assert.Contains("\"purchased_item_history\":[{\"item_id\":4", Game.Server.StatisticPosts.Last());
     }

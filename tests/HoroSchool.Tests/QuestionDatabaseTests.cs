@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using Calnevan.HoroSchool.GameQuestion;
@@ -14,6 +16,35 @@ public class QuestionDatabaseTests
         "<question id=\"2\" type=\"NUMBER\" answer=\"12\">Q2</question></questions>" +
         "<levels><level id=\"1\"><stage id=\"1\" question_id=\"1\"/><stage id=\"2\" question_id=\"2\"/></level></levels>" +
         "<maps><map id=\"1\" name=\"Map1\"><node id=\"1\" x=\"0\" y=\"-3\" level_id=\"1\"/><node id=\"2\" x=\"1\" y=\"-1\"/></map></maps></game>";
+
+    // GameUpdateUtility checks a download before it saves it: a broken one leaves the saved database in use.
+    [Fact]
+    public void BrokenDownloadIsNotSaved()
+    {
+        Game.Start();
+        string saved = PlayerPrefs.GetString("qdb");
+        Game.WithoutServer(() =>
+        {
+            using (HttpListener broken = new HttpListener())
+            {
+                broken.Prefixes.Add("http://localhost:8090/");
+                broken.Start();
+                Task.Run(() =>
+                {
+                    while (broken.IsListening)
+                    {
+                        HttpListenerContext context = broken.GetContext();
+                        byte[] body = Encoding.UTF8.GetBytes("<game version=\"4\"><questions>");
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+                Game.Start(keepPrefs: true);
+            }
+        });
+        Assert.Equal(saved, PlayerPrefs.GetString("qdb"));
+        Assert.Equal("V1.0 Q3", Game.Text("LoadingSceneDirector/VersionText"));
+    }
 
     // The served database (level 1: 10 stages, ..., level 5: 2 stages, the last).
     [Theory]
