@@ -59,6 +59,23 @@ public class QuestionDatabaseTests
         Assert.Equal((nextLevel, nextStage), (levelID, stageID));
     }
 
+    // Each choice can be picked once, so every served answer must be spelled from its question's choices, one choice a character.
+    [Fact]
+    public void EveryServedAnswerCanBePickedFromItsChoices()
+    {
+        Game.Start();
+        QuestionManager manager = QuestionManager.GetInstance();
+        for (int level = 1; level <= manager.GetNumberOfLevels(); level++)
+        {
+            for (int stage = 1; stage <= manager.GetNumberOfStagesByLevelID(level); stage++)
+            {
+                Question question = manager.GetQuestionByID(level, stage);
+                List<char> choices = question.Choices.ToList();
+                Assert.All(question.Answer, c => Assert.True(choices.Remove(c), question.QuestionBody + " " + question.Answer));
+            }
+        }
+    }
+
     [Theory]
     [InlineData(null, "not a document")]
     [InlineData("<game version=\"7\">", "<quiz version=\"7\">")]
