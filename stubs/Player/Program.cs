@@ -1,6 +1,8 @@
 // Stand-in for the Unity player on the phone: starts the game (and the game server stand-in it needs), then reads commands.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
@@ -110,15 +112,19 @@ public static class Program
     }
 
     // The object at PATH from the scene's roots (an active one first), without making placeholders.
+    // A part NAME#N takes the Nth object of that name among its siblings (1 = the first).
     public static GameObject Lookup(string path)
     {
         GameObject found = null;
         foreach (string part in path.Trim('/').Split('/'))
         {
+            int hash = part.LastIndexOf('#');
+            int nth = hash < 0 ? 0 : int.Parse(part.Substring(hash + 1), CultureInfo.InvariantCulture);
+            string name = hash < 0 ? part : part.Substring(0, hash);
             GameObject next = null;
             foreach (GameObject go in found == null ? Engine.Roots : Children(found))
             {
-                if (go.name == part && (next == null || (go.activeInHierarchy && !next.activeInHierarchy)))
+                if (go.name == name && (hash >= 0 ? --nth == 0 : next == null || (go.activeInHierarchy && !next.activeInHierarchy)))
                 {
                     next = go;
                 }
@@ -146,10 +152,7 @@ public static class Program
     {
         if (path.Length == 0)
         {
-            foreach (GameObject root in Engine.Roots)
-            {
-                Print(root, root.name);
-            }
+            PrintAll(Engine.Roots, "");
             return;
         }
         GameObject go = Lookup(path);
@@ -161,14 +164,33 @@ public static class Program
         Print(go, path.Trim('/'));
     }
 
-    // Each active object: its path, its position and the text of its TextMesh.
+    // Each object's path, with #N where its siblings share its name.
+    private static void PrintAll(IList<GameObject> siblings, string parentPath)
+    {
+        foreach (GameObject go in siblings)
+        {
+            List<GameObject> named = siblings.Where(other => other.name == go.name).ToList();
+            Print(go, parentPath + go.name + (named.Count > 1 ? "#" + (named.IndexOf(go) + 1) : ""));
+        }
+    }
+
+    // Each active object: its path, its position, its scale and turn about z where not 1,1,1 and 0, and the text of its TextMesh.
     private static void Print(GameObject go, string path)
     {
         if (!go.activeInHierarchy)
         {
             return;
         }
-        string line = path + " " + go.transform.position;
+        Transform t = go.transform;
+        string line = path + " " + Format(t.position);
+        if (t.localScale.x != 1 || t.localScale.y != 1 || t.localScale.z != 1)
+        {
+            line += " scale " + Format(t.localScale);
+        }
+        if (t.eulerAngles.z % 360 != 0)
+        {
+            line += " turn " + (t.eulerAngles.z % 360).ToString("F2", CultureInfo.InvariantCulture);
+        }
         foreach (TextMesh text in go.GetComponentsInChildren<TextMesh>())
         {
             if (text.gameObject == go)
@@ -177,10 +199,12 @@ public static class Program
             }
         }
         Console.WriteLine(line);
-        foreach (GameObject child in Children(go))
-        {
-            Print(child, path + "/" + child.name);
-        }
+        PrintAll(Children(go), path + "/");
+    }
+
+    private static string Format(Vector3 v)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z);
     }
 
     private static void Click(string path)

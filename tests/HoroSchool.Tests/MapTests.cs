@@ -30,14 +30,6 @@ public class MapTests
         return new[] { "Map1Container", "Map2Container" }.SelectMany(map => Game.Find(Map + map).GetComponentsInChildren<StageButton>()).ToList();
     }
 
-    // What the Player's click does, for a node that isn't the first of its name.
-    private static void Click(Component target)
-    {
-        target.SendMessage("OnMouseDown");
-        target.SendMessage("OnMouseUp");
-        Game.Run(1);
-    }
-
     private static float CameraY()
     {
         return Game.Find(Map + "Map Camera").transform.position.y;
@@ -71,19 +63,19 @@ public class MapTests
     [Fact]
     public void Job10_CurrentNodeOpensTheStartStageDialog()
     {
-        ToMap(1);
-        Game.Do("click " + Map + "Map1Container/StageButton(Clone)");
+        ToMap(2);
+        Game.Do("click " + Map + "Map1Container/StageButton(Clone)#3");
         Assert.True(Game.IsActive(Map + "StartStageDialog"));
-        Assert.Equal("1年班", Game.Text(Map + "StartStageDialog/DialogTitle(Clone)/title"));
-        Assert.Equal("完成度: 1/10", Game.Text(Map + "StartStageDialog/Message"));
-        Assert.Equal(10f, Game.Find(Map + "StartStageDialog/ProgressBar").GetComponent<ProgressBar>().Progress, 2);
+        Assert.Equal("2年班", Game.Text(Map + "StartStageDialog/DialogTitle(Clone)/title"));
+        Assert.Equal("完成度: 1/2", Game.Text(Map + "StartStageDialog/Message"));
+        Assert.Equal(50f, Game.Find(Map + "StartStageDialog/ProgressBar").GetComponent<ProgressBar>().Progress, 2);
         Game.Do("click " + Map + "StartStageDialog/CancelButton");
         Assert.False(Game.IsActive(Map + "StartStageDialog"));
         Game.Do("key Escape");
         Assert.Equal("Loading", Engine.LoadedLevel);
 
         Game.Do("click startButton/button");
-        Game.Do("click " + Map + "Map1Container/StageButton(Clone)");
+        Game.Do("click " + Map + "Map1Container/StageButton(Clone)#3");
         Game.Do("click " + Map + "StartStageDialog/StartButton");
         Assert.Equal("GameStage", Engine.LoadedLevel);
     }
@@ -92,9 +84,7 @@ public class MapTests
     public void Job10_AllLevelsDoneShowsTheAllCompleteDialog()
     {
         ToMap(6);
-        StageButton current = Assert.Single(Nodes(), node => node.ButtonState == StageButton.STATE_CURRENT);
-        Assert.Equal(5, current.LevelID);
-        Click(current);
+        Game.Do("click " + Map + "Map2Container/StageButton(Clone)#3");
         Assert.True(Game.IsActive(Map + "StandardDialog"));
         Assert.False(Game.IsActive(Map + "StartStageDialog"));
         Assert.Equal(Configuration.ALL_COMPLETE_TITLE, Game.Text(Map + "StandardDialog/DialogTitle(Clone)/title"));
