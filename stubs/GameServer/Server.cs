@@ -30,8 +30,6 @@ namespace GameServer
         private readonly Dictionary<string, UserProgress> m_Users = new Dictionary<string, UserProgress>();
         private readonly Dictionary<string, string> m_Authorizations = new Dictionary<string, string>();
 
-        public int Port { get; private set; }
-
         // The "params" objects of the statistics posts, as JSON text, oldest first.
         public IReadOnlyList<string> StatisticPosts { get { lock (m_Lock) return m_StatisticPosts.ToList(); } }
 
@@ -46,7 +44,7 @@ namespace GameServer
 
         public static Server Start(int port = 8090)
         {
-            Server server = new Server { Port = port };
+            Server server = new Server();
             server.m_Listener.Prefixes.Add("http://localhost:" + port + "/");
             server.m_Listener.Start();
             new Thread(server.Loop) { IsBackground = true, Name = "GameServer" }.Start();

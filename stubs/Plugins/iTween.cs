@@ -8,7 +8,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	// Accepted for the callers; every tween here runs linearly.
-	public enum EaseType { linear, easeOutBack, easeOutBounce, easeOutExpo }
+	public enum EaseType { easeOutBack, easeOutBounce, easeOutExpo }
 
 	private enum Kind { Move, Scale, Fade }
 

@@ -54,41 +54,14 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-        private bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value)
-                {
-                    return;
-                }
-                m_Enabled = value;
-                if (this is MonoBehaviour b && m_GameObject != null && m_GameObject.activeInHierarchy)
-                {
-                    if (value)
-                    {
-                        b.Wake();
-                    }
-                    else
-                    {
-                        b.Sleep();
-                    }
-                }
-            }
-        }
-    }
+    public class Behaviour : Component {}
 
     public class MonoBehaviour : Behaviour
     {
         internal bool m_Awoken, m_OnEnabled, m_Started;
 
-        // Enabled on an object active in the scene: gets Start, Update and FixedUpdate.
-        internal bool IsRunning => this && enabled && gameObject.activeInHierarchy;
+        // On an object active in the scene: gets Start, Update and FixedUpdate.
+        internal bool IsRunning => this && gameObject.activeInHierarchy;
 
         // Awake once, then OnEnable, when the component is (or its object becomes) active.
         internal void Wake()
@@ -154,7 +127,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -209,11 +182,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return m_Children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_Children.ToArray().GetEnumerator();
         }
 
         // The scenes are not written: a path that finds nothing makes empty objects along it.

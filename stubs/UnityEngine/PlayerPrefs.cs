@@ -12,7 +12,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> Int { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Float { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> String { get; set; } = new Dictionary<string, string>();
         }
 
@@ -60,15 +59,12 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) => Data.Int.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Data.Float.TryGetValue(key, out float v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Data.String.TryGetValue(key, out string v) ? v : defaultValue;
-        public static bool HasKey(string key) => Data.Int.ContainsKey(key) || Data.Float.ContainsKey(key) || Data.String.ContainsKey(key);
+        public static bool HasKey(string key) => Data.Int.ContainsKey(key) || Data.String.ContainsKey(key);
 
         public static void SetInt(string key, int value) { Remove(key); Data.Int[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); Data.Float[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); Data.String[key] = value; Save(); }
         public static void DeleteKey(string key) { Remove(key); Save(); }
-        public static void DeleteAll() { s_Store = new Store(); Save(); }
 
         public static void Save()
         {
@@ -80,7 +76,6 @@ namespace UnityEngine
         private static void Remove(string key)
         {
             Data.Int.Remove(key);
-            Data.Float.Remove(key);
             Data.String.Remove(key);
         }
     }

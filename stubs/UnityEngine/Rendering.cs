@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's rendering (UnityEngine): renderers, meshes, materials, textures, cameras, screen, gizmos. Nothing is drawn.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,11 +8,7 @@ namespace UnityEngine
         private Material m_Material;
 
         // One material per renderer, made on first use.
-        public Material material
-        {
-            get { return m_Material ?? (m_Material = new Material()); }
-            set { m_Material = value; }
-        }
+        public Material material => m_Material ?? (m_Material = new Material());
 
         public Bounds bounds => new Bounds(transform.position, transform.localScale);
     }
@@ -33,38 +28,15 @@ namespace UnityEngine
     public class Mesh : Object
     {
         public Vector3[] vertices = new Vector3[0];
-        public Vector3[] normals = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
         public Color[] colors = new Color[0];
         public Color32[] colors32 = new Color32[0];
-        public Bounds bounds;
 
-        public void RecalculateNormals()
-        {
-            Vector3[] sums = new Vector3[vertices.Length];
+        // Nothing is drawn, so nothing reads normals or bounds.
+        public void RecalculateNormals() {}
 
-            for (int i = 0; i + 2 < triangles.Length; i += 3)
-            {
-                int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
-                Vector3 face = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
-                sums[a] += face;
-                sums[b] += face;
-                sums[c] += face;
-            }
-
-            normals = Array.ConvertAll(sums, n => n.normalized);
-        }
-
-        public void RecalculateBounds()
-        {
-            bounds = new Bounds(vertices.Length > 0 ? vertices[0] : Vector3.zero, Vector3.zero);
-
-            foreach (Vector3 v in vertices)
-            {
-                bounds.Encapsulate(v);
-            }
-        }
+        public void RecalculateBounds() {}
     }
 
     public class Shader : Object
@@ -96,12 +68,6 @@ namespace UnityEngine
             set { SetTexture("_MainTex", value); }
         }
 
-        public Color color
-        {
-            get { return m_Values.TryGetValue("_Color", out object c) ? (Vector4) c : Color.white; }
-            set { SetVector("_Color", value); }
-        }
-
         public void SetFloat(string propertyName, float value) { m_Values[propertyName] = value; }
         public void SetVector(string propertyName, Vector4 value) { m_Values[propertyName] = value; }
         public void SetTexture(string propertyName, Texture value) { m_Values[propertyName] = value; }
@@ -109,64 +75,17 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        ARGB32 = 5,
         DXT1 = 10,
     }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+    public class Texture : Object {}
 
+    // Nothing is drawn, so an image's pixels are not kept.
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public Texture2D(int width, int height) {}
 
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) {}
-
-        // Takes the size of a PNG or JPEG image; nothing is drawn, so the pixels are not decoded.
-        public bool LoadImage(byte[] data)
-        {
-            if (data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-            {
-                width = BigEndian(data, 16, 4);
-                height = BigEndian(data, 20, 4);
-                return true;
-            }
-
-            if (data.Length >= 4 && data[0] == 0xFF && data[1] == 0xD8)
-            {
-                // Walk the JPEG segments up to a start-of-frame (SOF0..SOF3).
-                for (int i = 2; i + 9 < data.Length && data[i] == 0xFF; i += 2 + BigEndian(data, i + 2, 2))
-                {
-                    if (data[i + 1] >= 0xC0 && data[i + 1] <= 0xC3)
-                    {
-                        height = BigEndian(data, i + 5, 2);
-                        width = BigEndian(data, i + 7, 2);
-                        return true;
-                    }
-                }
-            }
-
-            return false;
-        }
-
-        private static int BigEndian(byte[] data, int offset, int count)
-        {
-            int value = 0;
-
-            for (int i = 0; i < count; i++)
-            {
-                value = (value << 8) | data[offset + i];
-            }
-
-            return value;
-        }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) {}
     }
 
     public class TextMesh : Component

@@ -110,20 +110,9 @@ namespace UnityEngine
         public byte[] bytes => m_Bytes;
         public string text => Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF');
 
-        // A new texture each time, loaded from the bytes.
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D result = new Texture2D(2, 2);
-                LoadImageIntoTexture(result);
-                return result;
-            }
-        }
+        // A new texture each time; nothing is drawn, so the image's pixels are not loaded into it.
+        public Texture2D texture => new Texture2D(2, 2);
 
-        public void LoadImageIntoTexture(Texture2D tex)
-        {
-            tex.LoadImage(m_Bytes);
-        }
+        public void LoadImageIntoTexture(Texture2D tex) {}
     }
 }

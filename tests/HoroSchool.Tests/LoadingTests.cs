@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
+using Calnevan.Social.Facebook;
 
 // The Init, Splash and Loading (main menu) scenes: jobs 1-5, 7, 8 and 21.
 public class LoadingTests
@@ -77,6 +79,19 @@ public class LoadingTests
         Game.Do("click " + login);
         Assert.True(Game.Server.Users["500005"].Saved);
         Assert.False(Game.IsActive(login));
+        Assert.True(Game.IsActive("startButton/button"));
+    }
+
+    // FB's login result: without an error it completes (a cancelled login leaves the login button); with one it fails.
+    [Theory]
+    [InlineData(null, true)]
+    [InlineData("login error", false)]
+    public void FacebookLoginCancelledOrFailed(string error, bool loginButtonShown)
+    {
+        Game.Start();
+        typeof(FacebookConnector).GetMethod("LoginCallbackHandler", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(FacebookConnector.GetInstance(), new object[] { new FBResult { Error = error } });
+        Assert.Equal(loginButtonShown, Game.IsActive(Director + "/FacebookLoginButton/Button"));
         Assert.True(Game.IsActive("startButton/button"));
     }
 

@@ -59,14 +59,15 @@ namespace Calnevan.Social.Facebook
 
         private void LoginCallbackHandler(FBResult result)
         {
-            if (result != null && string.IsNullOrEmpty(result.Error) && FB.IsLoggedIn)
+            // Without an error, a login that the user cancelled completes with IsLoggedIn false.
+            if (result != null && !string.IsNullOrEmpty(result.Error))
             {
-                EventHub.DispatchEvent(this, EVENT_LOGIN_COMPLETED, new FacebookConnectorEventArgs(true));
+                DebugUtils.Log("FacebookConnector login failed " + result.Error);
+                EventHub.DispatchEvent(this, EVENT_LOGIN_FAILED, new FacebookConnectorEventArgs(false));
             }
             else
             {
-                DebugUtils.Log("FacebookConnector login failed " + (result != null ? result.Error : string.Empty));
-                EventHub.DispatchEvent(this, EVENT_LOGIN_FAILED, new FacebookConnectorEventArgs(false));
+                EventHub.DispatchEvent(this, EVENT_LOGIN_COMPLETED, new FacebookConnectorEventArgs(FB.IsLoggedIn));
             }
         }
 
