@@ -18,6 +18,7 @@ namespace UnityEngine
     public static class Application
     {
         private static string s_StreamingAssetsPath;
+        private static string s_ScreenshotPath;
 
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -45,12 +46,21 @@ namespace UnityEngine
         // Beside the PlayerPrefs file, outside the checkout.
         public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath));
 
-        // Nothing is drawn, so the picture written is a blank one (1x1 PNG), in persistentDataPath as on a phone.
+        // As in Unity, the picture is written at the end of the frame, in persistentDataPath as on a phone.
+        // Nothing is drawn, so it is a blank one (1x1 PNG).
         public static void CaptureScreenshot(string filename)
         {
-            string path = Path.Combine(persistentDataPath, filename);
-            File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
-            Console.WriteLine("Application.CaptureScreenshot: " + path);
+            s_ScreenshotPath = Path.Combine(persistentDataPath, filename);
+        }
+
+        internal static void EndFrame()
+        {
+            if (s_ScreenshotPath != null)
+            {
+                File.WriteAllBytes(s_ScreenshotPath, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
+                Console.WriteLine("Application.CaptureScreenshot: " + s_ScreenshotPath);
+                s_ScreenshotPath = null;
+            }
         }
 
         // Takes effect at the end of the frame.

@@ -97,6 +97,7 @@ namespace UnityEngine
                 }
             }
 
+            Application.EndFrame();
             Input.EndFrame();
             Time.s_Frame++;
 

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         private static readonly HttpClient s_Client = new HttpClient();
         private static int s_PendingCount;
@@ -114,5 +114,11 @@ namespace UnityEngine
         public Texture2D texture => new Texture2D(2, 2);
 
         public void LoadImageIntoTexture(Texture2D tex) {}
+
+        // Lets go of the downloaded body.
+        public void Dispose()
+        {
+            m_Bytes = new byte[0];
+        }
     }
 }

@@ -18,11 +18,12 @@ public class GameLogicTests
     public void Job14_AnswerIsRightOnlyFullAndInOrder()
     {
         m_Logic.PickChoice(0);
-        Assert.True(m_Logic.IsFullAnswered()); // the game's callers read true as "a slot is still empty"
+        Assert.False(m_Logic.IsFullAnswered());
         Assert.False(m_Logic.CheckIfAnswerIsCorrect(m_Question));
         m_Logic.PickChoice(1);
-        Assert.False(m_Logic.IsFullAnswered());
+        Assert.True(m_Logic.IsFullAnswered());
         Assert.True(m_Logic.CheckIfAnswerIsCorrect(m_Question));
+        Assert.False(m_Logic.CheckIfAnswerIsCorrect(m_Question, new List<string> { "羊", "白" }));
 
         m_Logic.ClearAnswerSlot();
         m_Logic.PickChoice(1);
@@ -55,6 +56,12 @@ public class GameLogicTests
         Assert.Equal(1, m_Logic.AutoFillin());
         m_Logic.PickChoice(1);
         Assert.Equal(-1, m_Logic.AutoFillin());
+
+        // An answer with a repeated character: the copy already right stays, the next copy is given.
+        m_Logic.Reset(new Question(1, 1, QuestionChoiceType.CHINESE, "木星的衛星有幾多個？", "九十九", "九十九八"));
+        m_Logic.PickChoice(0);
+        m_Logic.PickChoice(1);
+        Assert.Equal(2, m_Logic.AutoFillin());
     }
 
     [Fact]

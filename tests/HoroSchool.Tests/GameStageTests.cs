@@ -197,7 +197,8 @@ public class GameStageTests
             Assert.False(Game.IsActive(D + "ShareDialog"));
         }
         Assert.Equal(30, player.Coin);
-        Assert.Contains("Phone: shareImage(com.whatsapp, ", Game.Output);
+        // The screenshot is written (at the end of the frame) before the phone gets its path.
+        Assert.InRange(Game.Output.IndexOf("Application.CaptureScreenshot: "), 0, Game.Output.IndexOf("Phone: shareImage(com.whatsapp, "));
         Assert.Contains("Phone: shareImage(jp.naver.line.android, ", Game.Output);
         Assert.Contains("Phone: shareImage(com.tencent.mm, ", Game.Output);
         Assert.Contains("Phone: shareImageToMoments(", Game.Output);

@@ -122,7 +122,7 @@ namespace Calnevan.HoroSchool.GameQuestion
                 for (int i = 0; i < answerLength; i++)
                 {
                     string answerCharacter = question.Answer.Substring(i, 1);
-                    if (!playerAnswer.Contains(answerCharacter))
+                    if (!playerAnswer[i].Equals(answerCharacter))
                     {
                         isCorrect = false;
                         break;
@@ -134,7 +134,7 @@ namespace Calnevan.HoroSchool.GameQuestion
 
         public bool IsFullAnswered()
         {
-            return m_SelectedChoiceIndexList.Contains(INVALID_CHOICE_INDEX);
+            return !m_SelectedChoiceIndexList.Contains(INVALID_CHOICE_INDEX);
         }
 
         public void ClearAnswerSlot()
@@ -325,6 +325,10 @@ namespace Calnevan.HoroSchool.GameQuestion
                     continue;
                 }
                 choiceIndex = m_OfferedChoiceList.IndexOf(answerCharacter);
+                while (choiceIndex != INVALID_CHOICE_INDEX && IsCorrectChoiceByIndex(m_SelectedChoiceIndexList.IndexOf(choiceIndex)))
+                {
+                    choiceIndex = m_OfferedChoiceList.IndexOf(answerCharacter, choiceIndex + 1);
+                }
                 break;
             }
             return choiceIndex;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 
@@ -6,13 +7,15 @@ namespace Calnevan.Social
 {
 
     // not a static class: ShareDialog keeps a field of this type
-    public class SocialManager
+    public class SocialManager : MonoBehaviour
     {
         private const string PACKAGE_LINE = "jp.naver.line.android";
         private const string PACKAGE_WECHAT = "com.tencent.mm";
         private const string PACKAGE_WHATSAPP = "com.whatsapp";
 
         private const string SCREENSHOT_FILE_NAME = "screenshot.png";
+
+        private static SocialManager s_Instance;
 
         public static bool HasLine()
         {
@@ -49,12 +52,14 @@ namespace Calnevan.Social
             CallActivity("shareImageToMoments", CaptureScreenshot(), message);
         }
 
-        /* Takes a screenshot; on the phone it is written under the persistent data path. */
+        /* Takes a screenshot; on the phone it is written under the persistent data path at the end of the frame. */
         private static string CaptureScreenshot()
         {
+            string path = Path.Combine(Application.persistentDataPath, SCREENSHOT_FILE_NAME);
+            File.Delete(path);
             Application.CaptureScreenshot(SCREENSHOT_FILE_NAME);
 
-            return Path.Combine(Application.persistentDataPath, SCREENSHOT_FILE_NAME);
+            return path;
         }
 
         private static bool IsAppInstalled(string packageName)
@@ -62,8 +67,8 @@ namespace Calnevan.Social
             try
             {
                 using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
                     return activity.Call<bool>("isAppInstalled", new object[] { packageName });
                 }
             }
@@ -73,13 +78,29 @@ namespace Calnevan.Social
             }
         }
 
+        /* The phone gets the screenshot's path once the file is written. */
         private static void CallActivity(string methodName, params object[] args)
         {
+            if (s_Instance == null)
+            {
+                s_Instance = new GameObject("SocialManager").AddComponent<SocialManager>();
+                DontDestroyOnLoad(s_Instance.gameObject);
+            }
+            s_Instance.StartCoroutine(CallActivityOnceScreenshotIsWritten(methodName, args));
+        }
+
+        private static IEnumerator CallActivityOnceScreenshotIsWritten(string methodName, object[] args)
+        {
+            while (!File.Exists(Path.Combine(Application.persistentDataPath, SCREENSHOT_FILE_NAME)))
+            {
+                yield return null;
+            }
+
             try
             {
                 using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
                     activity.Call(methodName, args);
                 }
             }

@@ -432,7 +432,7 @@ namespace Calnevan.HoroSchool.View {
 
 		/* Creates Facebook firiends box with the given name and position. */
 		private void CreateFacebookFriendBox(FacebookUserProgress friendProgress) {
-			if (friendProgress.Level > 0 && friendProgress.Level < m_QuestionManager.GetNumberOfLevels()) {
+			if (friendProgress.Level > 0 && friendProgress.Level <= m_QuestionManager.GetNumberOfLevels()) {
 				LevelInfo level;
 				level = m_GameLevelInfo.TryGetValue(friendProgress.Level, out level) ? level : null;
 

@@ -44,6 +44,7 @@ namespace Calnevan.HoroSchool.Ui{
 			}else{
 				m_ImageButton.renderer.material.mainTexture = www.texture;
 			}
+			www.Dispose();
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Calnevan.HoroSchool.Ui
 		{		
 			if(m_Modal != null)
 			{
-				Destroy(m_Modal);
+				DestoryModal();
 			}
 		
 			Camera mainCamera = Camera.main;
@@ -42,6 +42,11 @@ namespace Calnevan.HoroSchool.Ui
 	
 		protected void DestoryModal()
 		{
+			if(m_Modal != null)
+			{
+				Destroy(m_Modal.GetComponent<MeshFilter>().mesh);
+				Destroy(m_Modal.renderer.material);
+			}
 			Destroy(m_Modal);		
 		}
 	}

@@ -142,7 +142,7 @@ namespace Calnevan.HoroSchool.Statisitc {
 				string returnJson = www.text.Trim();
 				DebugUtils.Log("SubmitStatisticLoader WizQFB response " + returnJson);
 				IDictionary response = MiniJSON.Json.Deserialize(returnJson) as IDictionary;
-				if(response.Contains("returnCode")) {
+				if(response != null && response.Contains("returnCode")) {
 					returnCode = int.Parse(response["returnCode"].ToString());
 					if(returnCode==200){
 						DebugUtils.Log("SubmitStatisticLoader======Succeed");

@@ -62,6 +62,10 @@ namespace Calnevan.HoroSchool.Ui
 				float percentage = ((float)m_StageCompleted / (float)m_StageCount) * 100;
 				m_ProgressBar.Progress = percentage;
 			}
+			else
+			{
+				m_ProgressBar.Progress = 0;
+			}
 		}
 		
 		// public 

@@ -481,7 +481,7 @@ namespace Calnevan.HoroSchool.View
 		/// <param name="target">Target.</param>
 		public bool IsEnglishAndNumberWord(string target)
 		{
-			int j = target.Length - 1;
+			int j = target.Length;
 			for (int i = 0 ; i < j; i++)
 			{
 				if(!IsEnglishAndNumberChar(target[i].ToString()))
@@ -766,7 +766,7 @@ namespace Calnevan.HoroSchool.View
 		/// <param name="isCorrectAnswer">If set to <c>true</c> is correct answer.</param>
 		private void SubmitAnswer(bool isFullAnswered, bool isCorrectAnswer)
 		{
-			if (isFullAnswered)
+			if (!isFullAnswered)
 			{
 				this.DispatchEvent(this.m_CatFaceAnimation.ShowSmilingFace, EventArgs.Empty);
 			}
@@ -823,7 +823,7 @@ namespace Calnevan.HoroSchool.View
 			if (!m_GameLogicManager.IsChoicePicked(buttonNumber))
 			{
 				// Check if the current answer is full or not.
-				if(!m_GameLogicManager.IsFullAnswered())
+				if(m_GameLogicManager.IsFullAnswered())
 				{
 					return;
 				}

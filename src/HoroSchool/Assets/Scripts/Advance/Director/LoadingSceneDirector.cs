@@ -163,6 +163,7 @@ namespace Calnevan.HoroSchool.View
             EventHub.UnregisterEvent(FACEBOOK_INIT_COMPLETED_EVENT, this);
             EventHub.UnregisterEvent(FACEBOOK_LOGIN_COMPLETED_EVENT, this);
             EventHub.UnregisterEvent(FACEBOOK_LOGIN_FAILED_EVENT, this);
+            EventHub.UnregisterEvent(FACEBOOK_PROCESS_COMPLETED_EVENT, this);
             EventHub.UnregisterEvent(FACEBOOK_PROCESS_ERROR_EVENT, this);
             EventHub.UnregisterEvent(FACEBOOK_SOCIAL_ERROR_EVENT, this);
         }
@@ -214,6 +215,7 @@ namespace Calnevan.HoroSchool.View
             EventHub.RegisterEvent(FACEBOOK_INIT_COMPLETED_EVENT, this);
             EventHub.RegisterEvent(FACEBOOK_LOGIN_COMPLETED_EVENT, this);
             EventHub.RegisterEvent(FACEBOOK_LOGIN_FAILED_EVENT, this);
+            EventHub.RegisterEvent(FACEBOOK_PROCESS_COMPLETED_EVENT, this);
             EventHub.RegisterEvent(FACEBOOK_PROCESS_ERROR_EVENT, this);
             EventHub.RegisterEvent(FACEBOOK_SOCIAL_ERROR_EVENT, this);
             
