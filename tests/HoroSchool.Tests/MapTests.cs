@@ -143,7 +143,7 @@ public class MapTests
         ToMap(2, "map13-player", login: true);
 
         StageButton node = Nodes().Single(n => n.LevelID == 4);
-        Assert.True(node.GetComponent<LevelInfo>().FrinedsGameObjectCount >= 2);
+        Assert.True(node.GetComponent<LevelInfo>().FriendsGameObjectCount >= 2);
         GameObject portrait = Child(node.gameObject, "Profile(Clone)");
         Transform second = Child(portrait, "ProfileExpand(Clone)").transform;
         Vector3 before = second.localPosition;

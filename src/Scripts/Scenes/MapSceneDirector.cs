@@ -146,7 +146,7 @@ namespace Calnevan.HoroSchool.View {
 			// purchasement dialog
 			m_PurchaseDialogGameObject = GetGameObject("PurchaseDialog");
 			m_PurchaseDialog = m_PurchaseDialogGameObject.GetComponent<PurchaseDialog>() as PurchaseDialog;
-			m_PurchaseDialog.OnExitClick += new EventDispatcher.EventHandler(PurchageDialogExitClickHandler);
+			m_PurchaseDialog.OnExitClick += new EventDispatcher.EventHandler(PurchaseDialogExitClickHandler);
 
 			// standard dialog
 			m_StandardDialogGameObject = GetGameObject("StandardDialog");
@@ -325,7 +325,7 @@ namespace Calnevan.HoroSchool.View {
 					TouchDown(touch.position);
 
 				} else if (touch.phase == TouchPhase.Moved) {
-					TocuhMove(touch.position);
+					TouchMove(touch.position);
 				}
 				// mouse input handler, used for testing on desktop.
 			} else if (Input.touchCount == 0) {
@@ -333,10 +333,10 @@ namespace Calnevan.HoroSchool.View {
 					TouchDown(Input.mousePosition);
 
 				} else if (Input.GetMouseButton(0)) {
-					TocuhMove(Input.mousePosition);
+					TouchMove(Input.mousePosition);
 
 				} else {
-					TocuhRelease();
+					TouchRelease();
 				}
 			}
 		}
@@ -354,7 +354,7 @@ namespace Calnevan.HoroSchool.View {
 			m_DragOrigin = m_Camera.ScreenToWorldPoint(m_DragOrigin);
 		}
 
-		private void TocuhMove(Vector2 position) {
+		private void TouchMove(Vector2 position) {
 			if (!m_IsGUIHit) {
 				m_CurrentPosition.Set(0, position.y, 0);
 				m_CurrentPosition = m_Camera.ScreenToWorldPoint(m_CurrentPosition);
@@ -365,7 +365,7 @@ namespace Calnevan.HoroSchool.View {
 		}
 
 		/* Reduces the translation speed when touch released. */
-		private void TocuhRelease() {
+		private void TouchRelease() {
 			float distance = 0;
 
 			if (m_Camera.transform.position.y < MAP_SCROLL_LIMIT_BOTTOM) {
@@ -437,7 +437,7 @@ namespace Calnevan.HoroSchool.View {
 				level = m_GameLevelInfo.TryGetValue(friendProgress.Level, out level) ? level : null;
 
 				if (level != null && level.gameObject != null) {
-					int count = level.FrinedsGameObjectCount;
+					int count = level.FriendsGameObjectCount;
 					string prefabsPath = (count == 0) ? "Form/Profile" : "Form/ProfileExpand";
 				
 					GameObject friendBox = GameObject.Instantiate(Resources.Load(prefabsPath), Vector3.zero, Quaternion.identity) as GameObject;
@@ -515,7 +515,7 @@ namespace Calnevan.HoroSchool.View {
 			m_Director.SetScene(ApplicationDirector.SceneID.GameStage);
 		}
 
-		private void PurchageDialogExitClickHandler(MonoBehaviour sender, System.EventArgs e) {
+		private void PurchaseDialogExitClickHandler(MonoBehaviour sender, System.EventArgs e) {
 			m_PurchaseDialog.Hide();
 		}
 		#endregion gui button handler.

@@ -98,19 +98,19 @@ namespace Calnevan.HoroSchool.Ui {
 					if(i==0){
 						go.transform.Translate(new Vector3(0,0,1));
 					}
-					Hashtable placeholder1 = new Hashtable();
-					placeholder1.Add("x",originalPosition.x);
-					placeholder1.Add("y",originalPosition.y);
-					placeholder1.Add("time",1);
-					placeholder1.Add("islocal",true);
-					iTween.MoveTo(go,placeholder1);
+					Hashtable moveBackParam = new Hashtable();
+					moveBackParam.Add("x",originalPosition.x);
+					moveBackParam.Add("y",originalPosition.y);
+					moveBackParam.Add("time",1);
+					moveBackParam.Add("islocal",true);
+					iTween.MoveTo(go,moveBackParam);
 				}
 			}
 			m_Expanded = false;
 		}
 		
 		
-		public int FrinedsGameObjectCount{
+		public int FriendsGameObjectCount{
 			get { return m_FriendsGameObjectList.Count; }
 		}
 		

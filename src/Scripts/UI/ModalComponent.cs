@@ -13,7 +13,7 @@ namespace Calnevan.HoroSchool.Ui
 		{		
 			if(m_Modal != null)
 			{
-				DestoryModal();
+				DestroyModal();
 			}
 		
 			Camera mainCamera = Camera.main;
@@ -40,7 +40,7 @@ namespace Calnevan.HoroSchool.Ui
 			m_Modal.layer = gameObject.layer;
 		}
 	
-		protected void DestoryModal()
+		protected void DestroyModal()
 		{
 			if(m_Modal != null)
 			{

@@ -123,7 +123,7 @@ namespace Calnevan.HoroSchool.Ui
 			m_IsDialogActive = false;
 			gameObject.SetActive(false);
 			
-			DestoryModal();
+			DestroyModal();
 			
 			DispatchEvent(OnHideEffectCompleted, EventArgs.Empty);
 		}
@@ -154,7 +154,7 @@ namespace Calnevan.HoroSchool.Ui
 			m_IsDialogActive = false;
 			gameObject.SetActive(false);
 			
-			DestoryModal();
+			DestroyModal();
 			
 			DispatchEvent(OnHideEffectCompleted, EventArgs.Empty);
 		}

@@ -35,7 +35,7 @@ namespace Calnevan.HoroSchool.Ui
 		public EventDispatcher.EventHandler OnExitClick;
 		public EventDispatcher.EventHandler OnFacebookShareClick;
 		
-		private SocialManager m_SocialManger;
+		private SocialManager m_SocialManager;
 		
 		public override void Awake()
 		{

@@ -11,7 +11,7 @@ namespace Calnevan.HoroSchool.Ui
 		public const int STATE_NOT_COMPLETED = 4;
 		
 		private int m_ButtonState;
-		private int m_LeveID;
+		private int m_LevelID;
 		private int m_NodeID;
 		private Vector2 m_MaterialVector;
 		private GameObject m_Glow;
@@ -51,7 +51,7 @@ namespace Calnevan.HoroSchool.Ui
 		private void UpdateLevelIDLabel()
 		{
 			GameObject go = GetGameObject("label");
-			if (m_LeveID == 0) 
+			if (m_LevelID == 0) 
 			{
 				go.SetActive(false);
 			}
@@ -59,7 +59,7 @@ namespace Calnevan.HoroSchool.Ui
 			{
 				go.SetActive(true);
 				TextMesh textMesh = go.GetComponent<TextMesh>();
-				textMesh.text = m_LeveID.ToString();
+				textMesh.text = m_LevelID.ToString();
 			}
 		}
 		
@@ -112,13 +112,13 @@ namespace Calnevan.HoroSchool.Ui
 		{
 			get
 			{
-				return m_LeveID;
+				return m_LevelID;
 			}
 			set
 			{
-				if (m_LeveID != value)
+				if (m_LevelID != value)
 				{
-					m_LeveID = value;
+					m_LevelID = value;
 					UpdateLevelIDLabel();
 				}
 			}

@@ -465,8 +465,8 @@ namespace Calnevan.HoroSchool.View
 			int j = target.Length;
 			for (int i =0 ; i < j; i++)
 			{
-				string chekingChar = tmp.Substring(i ,1);
-				if (ENGLISH_AND_NUMBER_CHAR_POOL.Contains(chekingChar) )
+				string checkingChar = tmp.Substring(i ,1);
+				if (ENGLISH_AND_NUMBER_CHAR_POOL.Contains(checkingChar) )
 				{
 					isEnglishAndNumberChar = true;
 					break;
@@ -506,8 +506,8 @@ namespace Calnevan.HoroSchool.View
 			// Checking punctuation character one by one
 			for( int i =0 ; i < target.Length; i++)
 			{
-				string chekingChar = tmp.Substring(i ,1);
-				if (PUNCTUATION_SYMBOL_POOL.Contains(chekingChar) )
+				string checkingChar = tmp.Substring(i ,1);
+				if (PUNCTUATION_SYMBOL_POOL.Contains(checkingChar) )
 				{
 					isPunctuation = true;
 					break;
@@ -828,15 +828,15 @@ namespace Calnevan.HoroSchool.View
 					return;
 				}
 
-				int slotNumerToOccupy = m_GameLogicManager.PickChoice(buttonNumber);	
+				int slotNumberToOccupy = m_GameLogicManager.PickChoice(buttonNumber);	
 				
-				Vector3 pickedSlotPos = this.m_AnswerSlotObjectDictionary[slotNumerToOccupy].transform.position;
+				Vector3 pickedSlotPos = this.m_AnswerSlotObjectDictionary[slotNumberToOccupy].transform.position;
 				
 				Vector3 moveToPos = new Vector3(pickedSlotPos.x + XOffsetAdjust(), pickedSlotPos.y, pickedSlotPos.z - 1.0f);
 				
 				sender.transform.position = moveToPos;
 
-				m_PickedChoiceObjectDictionary.Add(buttonNumber, slotNumerToOccupy);
+				m_PickedChoiceObjectDictionary.Add(buttonNumber, slotNumberToOccupy);
 				
 				bool isCorrectAnswer = m_GameLogicManager.CheckIfAnswerIsCorrect(m_CurrentQuestion);
 				SubmitAnswer(m_GameLogicManager.IsFullAnswered(), isCorrectAnswer);
@@ -910,12 +910,12 @@ namespace Calnevan.HoroSchool.View
 			// Pick up the fillin item.
 			if (picNumber >= 0)
 			{
-				int slotNumerToOccupy = this.m_GameLogicManager.PickChoice(picNumber);
+				int slotNumberToOccupy = this.m_GameLogicManager.PickChoice(picNumber);
 
-				if (slotNumerToOccupy != -1)
+				if (slotNumberToOccupy != -1)
 				{
 					// Remember the auto filled slot so that it can't be removed by the player.
-					this.m_AutoFillinAnswerSlotIndexList.Add(slotNumerToOccupy);
+					this.m_AutoFillinAnswerSlotIndexList.Add(slotNumberToOccupy);
 
 					this.m_PlayerManager.Coin -= this.m_ItemManager.AutoFillInCost;
 
@@ -924,13 +924,13 @@ namespace Calnevan.HoroSchool.View
 					
 					GameObject pickedChoiceObject = this.m_ChoiceObjectDictionary[picNumber];
 					
-					Vector3 pickedSlotPos = this.m_AnswerSlotObjectDictionary[slotNumerToOccupy].transform.position;
+					Vector3 pickedSlotPos = this.m_AnswerSlotObjectDictionary[slotNumberToOccupy].transform.position;
 					
 					Vector3 moveToPos = new Vector3(pickedSlotPos.x + XOffsetAdjust(), pickedSlotPos.y, pickedSlotPos.z - 1.0f);
 					
 					pickedChoiceObject.transform.position = moveToPos;
 					
-					m_PickedChoiceObjectDictionary.Add(picNumber, slotNumerToOccupy);
+					m_PickedChoiceObjectDictionary.Add(picNumber, slotNumberToOccupy);
 					
 					bool isCorrectAnswer = m_GameLogicManager.CheckIfAnswerIsCorrect(m_CurrentQuestion);
 					this.SubmitAnswer(m_GameLogicManager.IsFullAnswered(), isCorrectAnswer);
@@ -950,7 +950,7 @@ namespace Calnevan.HoroSchool.View
 				return;
 			}
 			
-			int picNumber = this.m_GameLogicManager.UseItem(CostEffectiveItems.REMOVE_WRNOG_CHOICE);
+			int picNumber = this.m_GameLogicManager.UseItem(CostEffectiveItems.REMOVE_WRONG_CHOICE);
 
 			if (picNumber == -1)
 			{
@@ -959,7 +959,7 @@ namespace Calnevan.HoroSchool.View
 			
 			this.m_PlayerManager.Coin -= this.m_ItemManager.RemoveWrongChoiceItemCost;
 
-			this.m_StatisticManager.SaveUsedItemHistory(CostEffectiveItems.REMOVE_WRNOG_CHOICE,
+			this.m_StatisticManager.SaveUsedItemHistory(CostEffectiveItems.REMOVE_WRONG_CHOICE,
 				this.m_GameLogicManager.CurrentLevelID, this.m_GameLogicManager.CurrentStageID);
 			
 			GameObject removedChoiceObject = this.m_ChoiceObjectDictionary[picNumber];

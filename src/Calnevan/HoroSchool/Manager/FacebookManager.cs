@@ -417,8 +417,8 @@ namespace Calnevan.HoroSchool.Social.Facebook
                                     string name = (string)friend["name"];
                                     int level = (int)(long)friend["level"];
 
-                                    FacebookUserProgress friendProgess = new FacebookUserProgress(uid, name, level);
-                                    friendList.Add(friendProgess);
+                                    FacebookUserProgress friendProgress = new FacebookUserProgress(uid, name, level);
+                                    friendList.Add(friendProgress);
                                 }
                             }
                         }
@@ -555,12 +555,12 @@ namespace Calnevan.HoroSchool.Social.Facebook
 
         protected Hashtable CreatePostHeader(string json, Uri uri)
         {
-            string oauthHood = CreateOAuthHeader(uri, m_ConsumerKey, m_ConsumerSecret);
+            string oauthHeader = CreateOAuthHeader(uri, m_ConsumerKey, m_ConsumerSecret);
 
             Hashtable postHeader = new Hashtable();
             postHeader.Add("Content-Type", "application/json");
             postHeader.Add("Content-Length", json.Length);
-            postHeader.Add("Authorization", oauthHood);
+            postHeader.Add("Authorization", oauthHeader);
 
             return postHeader;
         }
