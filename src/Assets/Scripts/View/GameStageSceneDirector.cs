@@ -209,10 +209,10 @@ namespace Calnevan.HoroSchool.View
 		protected override void SceneOnDestroy()
 		{
 			// Unregist the events.
-			EventHub.UnregisterEvent(EventConfigurations.SocialShareFeedback, this);
-			EventHub.UnregisterEvent(EventConfigurations.NewCoinStatus, this);
-			EventHub.UnregisterEvent(EventConfigurations.PurchaseFeedback, this);
-			EventHub.UnregisterEvent(EventConfigurations.OnPurchaseSucceed, this);
+			EventHub.UnregisterEvent(EventConfigurations.OnShareStarted, this);
+			EventHub.UnregisterEvent(EventConfigurations.OnShareFinished, this);
+			EventHub.UnregisterEvent(EventConfigurations.OnPurchaseFinished, this);
+			EventHub.UnregisterEvent(EventConfigurations.OnCoinChanged, this);
 			EventHub.UnregisterEvent(EventConfigurations.OnFBLogInSucceed, this);
 			EventHub.UnregisterEvent(EventConfigurations.OnFBLogInFailed, this);
 		}
@@ -340,10 +340,10 @@ namespace Calnevan.HoroSchool.View
 			shareItemBenefit.text = "+30";
 
 			// Subscribe the events.
-			EventHub.RegisterEvent(EventConfigurations.SocialShareFeedback, this);
-			EventHub.RegisterEvent(EventConfigurations.NewCoinStatus, this);
-			EventHub.RegisterEvent(EventConfigurations.PurchaseFeedback, this);
-			EventHub.RegisterEvent(EventConfigurations.OnPurchaseSucceed, this);
+			EventHub.RegisterEvent(EventConfigurations.OnShareStarted, this);
+			EventHub.RegisterEvent(EventConfigurations.OnShareFinished, this);
+			EventHub.RegisterEvent(EventConfigurations.OnPurchaseFinished, this);
+			EventHub.RegisterEvent(EventConfigurations.OnCoinChanged, this);
 			EventHub.RegisterEvent(EventConfigurations.OnFBLogInSucceed, this);
 			EventHub.RegisterEvent(EventConfigurations.OnFBLogInFailed, this);
 
@@ -359,9 +359,9 @@ namespace Calnevan.HoroSchool.View
 		{
 			switch(key)
 			{
-				case EventConfigurations.SocialShareFeedback:
+				case EventConfigurations.OnShareStarted:
 					break;
-				case EventConfigurations.NewCoinStatus:
+				case EventConfigurations.OnShareFinished:
 					// Today share bonus.
 					DateTime now = DateTime.Now;
 					if (now.Year != m_PlayerManager.LastSharedBonusDateTime.Year ||
@@ -379,14 +379,14 @@ namespace Calnevan.HoroSchool.View
 					
 					StartCoroutine(HideBanner());
 					break;
-				case EventConfigurations.PurchaseFeedback:
+				case EventConfigurations.OnPurchaseFinished:
 					m_StatisticManager.SavePurchasedItemHistory(((OnPurchaseFinishedEventArgs)args).itemID,
 						m_PlayerManager.CurrentLevelID, m_PlayerManager.CurrentStageID);
 					
 					// Submit access history after purchase.
 					m_StatisticManager.SubmitHistory();
 					break;
-				case EventConfigurations.OnPurchaseSucceed:
+				case EventConfigurations.OnCoinChanged:
 					this.m_PlayerMoneyLabel.Coins = this.m_PlayerManager.Coin;
 					break;
 				case EventConfigurations.OnFBLogInSucceed:

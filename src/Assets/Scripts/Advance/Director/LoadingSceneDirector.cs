@@ -27,8 +27,8 @@ namespace Calnevan.HoroSchool.View
         private const int FACEBOOK_LOGIN_FAILED_EVENT = 262146;
         private const int FACEBOOK_LOGIN_COMPLETED_EVENT = 262147;
         private const int FACEBOOK_PROCESS_COMPLETED_EVENT = 262148;
-        private const int FACEBOOK_PROCESS_ERROR_EVENT = 393217;
-        private const int FACEBOOK_SOCIAL_ERROR_EVENT = 393218;
+        private const int FACEBOOK_PROGRESS_COMPLETED_EVENT = 393217;
+        private const int FACEBOOK_PROGRESS_FAILED_EVENT = 393218;
 
         private const int START_LEVEL_ID = 1;
         private const int START_STAGE_ID = 1;
@@ -142,14 +142,14 @@ namespace Calnevan.HoroSchool.View
                     break;                              
                 // Finished Facebook flow.
                     
-                // Handler FacebookConnector request & process error.
+                // Handler FacebookConnector request error & the end of the progress sync.
                 case FACEBOOK_LOGIN_FAILED_EVENT:
-                case FACEBOOK_PROCESS_ERROR_EVENT:
-                case FACEBOOK_SOCIAL_ERROR_EVENT:
+                case FACEBOOK_PROGRESS_COMPLETED_EVENT:
+                case FACEBOOK_PROGRESS_FAILED_EVENT:
                     SetFacebookButtonState(false);
                     SetStartButtonState(true);
                     break;
-                // Finished handler FacebookConnector request & process error.
+                // Finished handler FacebookConnector request error & the end of the progress sync.
 
                 case CONFIGURATION_CHANGED_EVENT:
                     break;
@@ -164,8 +164,8 @@ namespace Calnevan.HoroSchool.View
             EventHub.UnregisterEvent(FACEBOOK_LOGIN_COMPLETED_EVENT, this);
             EventHub.UnregisterEvent(FACEBOOK_LOGIN_FAILED_EVENT, this);
             EventHub.UnregisterEvent(FACEBOOK_PROCESS_COMPLETED_EVENT, this);
-            EventHub.UnregisterEvent(FACEBOOK_PROCESS_ERROR_EVENT, this);
-            EventHub.UnregisterEvent(FACEBOOK_SOCIAL_ERROR_EVENT, this);
+            EventHub.UnregisterEvent(FACEBOOK_PROGRESS_COMPLETED_EVENT, this);
+            EventHub.UnregisterEvent(FACEBOOK_PROGRESS_FAILED_EVENT, this);
         }
         
         override protected void SceneOnAwake() 
@@ -216,8 +216,8 @@ namespace Calnevan.HoroSchool.View
             EventHub.RegisterEvent(FACEBOOK_LOGIN_COMPLETED_EVENT, this);
             EventHub.RegisterEvent(FACEBOOK_LOGIN_FAILED_EVENT, this);
             EventHub.RegisterEvent(FACEBOOK_PROCESS_COMPLETED_EVENT, this);
-            EventHub.RegisterEvent(FACEBOOK_PROCESS_ERROR_EVENT, this);
-            EventHub.RegisterEvent(FACEBOOK_SOCIAL_ERROR_EVENT, this);
+            EventHub.RegisterEvent(FACEBOOK_PROGRESS_COMPLETED_EVENT, this);
+            EventHub.RegisterEvent(FACEBOOK_PROGRESS_FAILED_EVENT, this);
             
             if (Application.platform == RuntimePlatform.Android)
             {
