@@ -50,7 +50,7 @@ namespace Calnevan.Notification {
 		public static bool HasRegisteredGCM() {
 			int returnValue = PlayerPrefs.GetInt(KEY_HAS_REGISTERED_GCM, 0);
 
-			return (returnValue == 1) ? true : false;
+			return returnValue == 1;
 		}
 	}
 }

@@ -104,7 +104,7 @@ namespace Calnevan.HoroSchool.View {
 				break;
 
 			case EVENT_PURCHASE_FINISHED:
-				m_StatisticManager.SavePurchasedItemHistory(((OnPurchaseFinishedEventArgs) (object) args).itemID, m_PlayerManager.CurrentLevelID, m_PlayerManager.CurrentStageID);
+				m_StatisticManager.SavePurchasedItemHistory(((OnPurchaseFinishedEventArgs) args).itemID, m_PlayerManager.CurrentLevelID, m_PlayerManager.CurrentStageID);
 				m_StatisticManager.SubmitHistory();
 				break;
 			}
@@ -116,47 +116,47 @@ namespace Calnevan.HoroSchool.View {
 			
 			m_PlayerManager = PlayerManager.GetInstance();
 			m_QuestionManager = QuestionManager.GetInstance();
-			m_StatisticManager = GetComponent<StatisticManager>() as StatisticManager;
+			m_StatisticManager = GetComponent<StatisticManager>();
 
 			// initialize settings manager.
 			m_SettingsButtonContainerGameObject = GetGameObject("SettingsButtonContainer");
-			m_SettingsButtonContainer = m_SettingsButtonContainerGameObject.GetComponent<SettingsButtonContainer>() as SettingsButtonContainer;
+			m_SettingsButtonContainer = m_SettingsButtonContainerGameObject.GetComponent<SettingsButtonContainer>();
 
-			m_SettingsButtonContainer.OnMusicButtonClick += new EventDispatcher.EventHandler(MusicButtonClickHandler);
-			m_SettingsButtonContainer.OnSFXButtonClick += new EventDispatcher.EventHandler(SFXButtonClickHandler);
+			m_SettingsButtonContainer.OnMusicButtonClick += MusicButtonClickHandler;
+			m_SettingsButtonContainer.OnSFXButtonClick += SFXButtonClickHandler;
 			m_SettingsButtonContainer.SetMusicState(SoundConfiguration.IsMusicEnabled);
 			m_SettingsButtonContainer.SetSFXState(SoundConfiguration.IsSoundEffectEnabled);
 
 			// initialize settings button.
 			m_SettingsButtonGameObject = GetGameObject("SettingsButton");
-			m_SettingsButton = m_SettingsButtonGameObject.GetComponent<StandardButton>() as StandardButton;
+			m_SettingsButton = m_SettingsButtonGameObject.GetComponent<StandardButton>();
 
-			m_PlayerMoneyLabel = GetGameObject("PlayerMoneyLabel").GetComponent<PlayerMoneyLabel>() as PlayerMoneyLabel;
+			m_PlayerMoneyLabel = GetGameObject("PlayerMoneyLabel").GetComponent<PlayerMoneyLabel>();
 			m_PlayerMoneyLabel.Coins = m_PlayerManager.Coin;
 
-			m_SettingsButton.OnClickEvent += new EventDispatcher.EventHandler(SettingsButtonClickHandler);
+			m_SettingsButton.OnClickEvent += SettingsButtonClickHandler;
 
 			// start game dialog initializer.
 			m_StartStageDialogGameObject = GetGameObject("StartStageDialog");
-			m_StartStageDialog = m_StartStageDialogGameObject.GetComponent<StartStageDialog>() as StartStageDialog;
+			m_StartStageDialog = m_StartStageDialogGameObject.GetComponent<StartStageDialog>();
 			
-			m_StartStageDialog.OnCancelClick += new EventDispatcher.EventHandler(StartStageDialogCancelClickHandler);
-			m_StartStageDialog.OnStartClick += new EventDispatcher.EventHandler(StartStageDialogStartClickHandler);
+			m_StartStageDialog.OnCancelClick += StartStageDialogCancelClickHandler;
+			m_StartStageDialog.OnStartClick += StartStageDialogStartClickHandler;
 
 			// purchasement dialog
 			m_PurchaseDialogGameObject = GetGameObject("PurchaseDialog");
-			m_PurchaseDialog = m_PurchaseDialogGameObject.GetComponent<PurchaseDialog>() as PurchaseDialog;
-			m_PurchaseDialog.OnExitClick += new EventDispatcher.EventHandler(PurchaseDialogExitClickHandler);
+			m_PurchaseDialog = m_PurchaseDialogGameObject.GetComponent<PurchaseDialog>();
+			m_PurchaseDialog.OnExitClick += PurchaseDialogExitClickHandler;
 
 			// standard dialog
 			m_StandardDialogGameObject = GetGameObject("StandardDialog");
-			m_StandardDialog = m_StandardDialogGameObject.GetComponent<StandardDialog>() as StandardDialog;
+			m_StandardDialog = m_StandardDialogGameObject.GetComponent<StandardDialog>();
 			
 			m_DragOrigin = Vector3.zero;
 
 			// add coins event handler.
-			StandardButton addCoinButton = GetGameObject("AddCoinButton").GetComponent<StandardButton>() as StandardButton;
-			addCoinButton.OnClickEvent = new EventDispatcher.EventHandler(AddCoinButtonClickHandler);
+			StandardButton addCoinButton = GetGameObject("AddCoinButton").GetComponent<StandardButton>();
+			addCoinButton.OnClickEvent = AddCoinButtonClickHandler;
 			
 			m_MovePosition = Vector3.zero;
 			m_CurrentPosition = Vector3.zero;
@@ -226,7 +226,7 @@ namespace Calnevan.HoroSchool.View {
 					if (mapIsActive) {
 						GameObject mapGameObject = GetGameObject(map.Name + "Container/" + map.Name);
 
-						if ((bool) mapGameObject) {
+						if (mapGameObject) {
 							mapGameObject.renderer.material.shader = m_ActiveShader;
 						}
 					}
@@ -241,7 +241,7 @@ namespace Calnevan.HoroSchool.View {
 		private void CreateNode(string parentName, int mapID, int mapNodeID, int levelID, float x, float y, int nodeStatus, bool mapIsActive) {
 			GameObject parentGameObject = GetGameObject(parentName + "Container");
 
-			if ((bool) parentGameObject) {
+			if (parentGameObject) {
 				Vector3 pos = new Vector3(x, y, MAP_NODE_Z);
 				GameObject nodeGameObject = GameObject.Instantiate(Resources.Load("Form/StageButton"), Vector3.zero, Quaternion.identity) as GameObject;
 
@@ -253,8 +253,8 @@ namespace Calnevan.HoroSchool.View {
 				}
 
 				// map button handelr.
-				StageButton nodeButton = nodeGameObject.GetComponent<StageButton>() as StageButton;
-				nodeButton.OnClickEvent += new EventDispatcher.EventHandler(StageButtonOnClickHandler);
+				StageButton nodeButton = nodeGameObject.GetComponent<StageButton>();
+				nodeButton.OnClickEvent += StageButtonOnClickHandler;
 
 				// map button state.
 				switch (nodeStatus) {
@@ -413,7 +413,7 @@ namespace Calnevan.HoroSchool.View {
 				m_PurchaseDialog.Hide();
 
 			} else if (m_StandardDialogGameObject.activeSelf) {
-				m_StandardDialog.OnConfirmClick -= new EventDispatcher.EventHandler(StandardDialogConfirmClickHandler);
+				m_StandardDialog.OnConfirmClick -= StandardDialogConfirmClickHandler;
 				m_StandardDialog.Hide();
 
 			} else {
@@ -444,7 +444,7 @@ namespace Calnevan.HoroSchool.View {
 					level.AddFriendsGameObject(friendBox);
 
 					Texture2D texture = new Texture2D(4, 4);
-					m_FacebookManager.GetProfilePicture(friendProgress.ProfilePictureURL, friendBox, texture, new FacebookManager.GetProfileImageCallback(CreateFacebookFriendBoxCallback));
+					m_FacebookManager.GetProfilePicture(friendProgress.ProfilePictureURL, friendBox, texture, CreateFacebookFriendBoxCallback);
 				}
 			}
 		}
@@ -475,7 +475,7 @@ namespace Calnevan.HoroSchool.View {
 						m_StandardDialog.SetTitle(Configuration.ALL_COMPLETE_TITLE);
 						m_StandardDialog.SetMessage(Configuration.ALL_COMPLETE_MESSAGE);
 
-						m_StandardDialog.OnConfirmClick += new EventDispatcher.EventHandler(StandardDialogConfirmClickHandler);
+						m_StandardDialog.OnConfirmClick += StandardDialogConfirmClickHandler;
 						m_StandardDialog.Show();
 					}
 
@@ -489,7 +489,7 @@ namespace Calnevan.HoroSchool.View {
 		}
 
 		private void StandardDialogConfirmClickHandler(MonoBehaviour sender, System.EventArgs args) {
-			m_StandardDialog.OnConfirmClick -= new EventDispatcher.EventHandler(StandardDialogConfirmClickHandler);
+			m_StandardDialog.OnConfirmClick -= StandardDialogConfirmClickHandler;
 			m_StandardDialog.Hide();
 		}
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Calnevan.HoroSchool.Ui;
-using Calnevan.Events;
 
 namespace Calnevan.HoroSchool.View {
 	public class SplashScreenSceneDirector : SceneDirector {
@@ -8,7 +7,7 @@ namespace Calnevan.HoroSchool.View {
 
 		protected override void SceneOnAwake() {
 			m_Camera = GetGameObject("Main Camera").GetComponent<SplashScreenCamera>();
-			m_Camera.OnSplashScreenCompleted += new EventDispatcher.EventHandler(SplashScreenCompletedHandler);
+			m_Camera.OnSplashScreenCompleted += SplashScreenCompletedHandler;
 		}
 
 		private void SplashScreenCompletedHandler(MonoBehaviour sender, System.EventArgs args) {

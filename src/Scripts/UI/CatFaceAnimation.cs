@@ -19,9 +19,9 @@ namespace Calnevan.HoroSchool.Ui {
 			m_HappyFaceObject = transform.Find("HappyFace").gameObject;
 			m_CryingFaceObject = transform.Find("CryingFace").gameObject;
 
-			ShowSmilingFaceEvent = new EventDispatcher.EventHandler(ShowSmilingFace);
-			ShowHappyFaceEvent = new EventDispatcher.EventHandler(ShowHappyFace);
-			ShowCryingFaceEvent = new EventDispatcher.EventHandler(ShowCryingFace);
+			ShowSmilingFaceEvent = ShowSmilingFace;
+			ShowHappyFaceEvent = ShowHappyFace;
+			ShowCryingFaceEvent = ShowCryingFace;
 		}
 		
 		public void ShowSmilingFace(MonoBehaviour sender, System.EventArgs args){

@@ -501,12 +501,11 @@ namespace Calnevan.HoroSchool.View
 			const string PUNCTUATION_SYMBOL_POOL = "._=+- !@#$%^&*();'?<>`~|{}[]";
 			
 			bool isPunctuation = false;
-			string tmp = target;
 			
 			// Checking punctuation character one by one
 			for( int i =0 ; i < target.Length; i++)
 			{
-				string checkingChar = tmp.Substring(i ,1);
+				string checkingChar = target.Substring(i ,1);
 				if (PUNCTUATION_SYMBOL_POOL.Contains(checkingChar) )
 				{
 					isPunctuation = true;
@@ -543,11 +542,11 @@ namespace Calnevan.HoroSchool.View
 			{			
 				for (int i =0; i < words[w].Length ; i++ )
 				{
-					string inputChar =words[w].ToString()[i].ToString();
+					string inputChar =words[w][i].ToString();
 					singleWordLengthCount += (IsEnglishAndNumberChar(inputChar) || IsPunctuation(inputChar)) ? 1 : 2;
 
 					if ((singleWordLengthCount >= 27 && (inputChar.Equals(" ") || IsPunctuation(inputChar) || !IsEnglishAndNumberChar(inputChar))) ||
-					    ((w < words.Length - 1) && (words[w+1].ToString().Length > 23 - singleWordLengthCount) && IsEnglishAndNumberWord(words[w+1].ToString())))
+					    ((w < words.Length - 1) && (words[w+1].Length > 23 - singleWordLengthCount) && IsEnglishAndNumberWord(words[w+1])))
 					{
 						temp += "\n";
 						singleWordLengthCount = 1;

@@ -571,9 +571,9 @@ namespace Calnevan.HoroSchool.Social.Facebook
             string timeStamp = oauth.GenerateTimeStamp();
             string nonce = oauth.GenerateNonce();
 
-            string signature, normalizedString;
-            signature = oauth.GenerateSignature(uri, consumerKey, consumerSecret, string.Empty,
-                                                        string.Empty, "POST", timeStamp, nonce, out signature, out normalizedString);
+            string normalizedUrl, normalizedString;
+            string signature = oauth.GenerateSignature(uri, consumerKey, consumerSecret, string.Empty,
+                                                        string.Empty, "POST", timeStamp, nonce, out normalizedUrl, out normalizedString);
 
             Dictionary<string, string> headerParameters = new Dictionary<string, string>();
             headerParameters.Add("oauth_consumer_key", consumerKey);

@@ -14,7 +14,7 @@ namespace Calnevan.HoroSchool.Progress
             FacebookManager facebookManager = FacebookManager.GetInstance();
             if (facebookManager != null)
             {
-                facebookManager.SaveProgress(progress, new FacebookManager.SaveProgressCallback(SaveProgressCallbackHandler));
+                facebookManager.SaveProgress(progress, SaveProgressCallbackHandler);
             }
         }
 

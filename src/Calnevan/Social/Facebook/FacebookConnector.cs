@@ -36,18 +36,18 @@ namespace Calnevan.Social.Facebook
             }
             else
             {
-                FB.Init(new InitDelegate(InitCompleteHandler));
+                FB.Init(InitCompleteHandler);
             }
         }
 
         public void Login()
         {
-            FB.Login(PERMISSIONS, new FacebookDelegate(LoginCallbackHandler));
+            FB.Login(PERMISSIONS, LoginCallbackHandler);
         }
 
         public void PostFeed(string message, string name, string link, string picture, string caption, string description)
         {
-            FB.Feed(message, name, link, picture, caption, description, new FacebookDelegate(FeedCallbackHandler));
+            FB.Feed(message, name, link, picture, caption, description, FeedCallbackHandler);
         }
 
         private void InitCompleteHandler()

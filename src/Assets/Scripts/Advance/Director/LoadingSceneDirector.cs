@@ -105,7 +105,7 @@ namespace Calnevan.HoroSchool.View
                 
                 // Facebook flow.
                 case FACEBOOK_INIT_COMPLETED_EVENT:
-                    FacebookConnectorEventArgs faceBookCheckLoginStatusEventArg = (FacebookConnectorEventArgs)(args as FacebookConnectorEventArgs);
+                    FacebookConnectorEventArgs faceBookCheckLoginStatusEventArg = (FacebookConnectorEventArgs)args;
                                         
                     if (faceBookCheckLoginStatusEventArg.IsLoggedIn)
                     {                        
@@ -120,7 +120,7 @@ namespace Calnevan.HoroSchool.View
                     break;
                     
                 case FACEBOOK_LOGIN_COMPLETED_EVENT:
-                    FacebookConnectorEventArgs facebookOnLoginEventArg = (FacebookConnectorEventArgs)(args as FacebookConnectorEventArgs);
+                    FacebookConnectorEventArgs facebookOnLoginEventArg = (FacebookConnectorEventArgs)args;
                     DebugUtils.Log("FacebookConnectorEvent.ON_LOGIN_COMPLETED " + facebookOnLoginEventArg.IsLoggedIn);
                     
                     m_FacebookLoginButton.gameObject.SetActive(false);
@@ -197,7 +197,7 @@ namespace Calnevan.HoroSchool.View
             this.m_AdvertisementDialog.OnCloseClick = this.AdvertisementDialogCloseButtonHandler;
             
             this.m_LogoGameObject = this.GetGameObject("logo");            
-            this.m_VersionText = GetGameObject("VersionText").GetComponent<TextMesh>() as TextMesh;            
+            this.m_VersionText = GetGameObject("VersionText").GetComponent<TextMesh>();            
                        
             m_GameUpdateUtility = gameObject.GetComponent<GameUpdateUtility>();
             
