@@ -197,7 +197,7 @@ namespace Calnevan.HoroSchool.View {
 								currentLevelID = levelCount;
 							}
 
-							if (mapNode.LevelID == 0) {
+							if (mapNode.LevelID == Constants.UNKNOWN_ID) {
 								nodeStatus = MAP_NODE_STATUS_UNKNOWN;
 
 							} else if (mapNode.LevelID == currentLevelID) {
@@ -259,13 +259,13 @@ namespace Calnevan.HoroSchool.View {
 				// map button state.
 				switch (nodeStatus) {
 				case MAP_NODE_STATUS_CURRENT:
-					nodeButton.ButtonState = 2;
+					nodeButton.ButtonState = StageButton.STATE_CURRENT;
 
 					m_CurrentStageGameObject = nodeGameObject;
 					break;
 
 				case MAP_NODE_STATUS_COMPLETED:
-					nodeButton.ButtonState = 3;
+					nodeButton.ButtonState = StageButton.STATE_COMPLETED;
 					break;
 
 				case MAP_NODE_STATUS_UNKNOWN:
@@ -273,7 +273,7 @@ namespace Calnevan.HoroSchool.View {
 				case MAP_NODE_STATUS_NOT_COMPLETED:
 
 				default:
-					nodeButton.ButtonState = 1;
+					nodeButton.ButtonState = StageButton.STATE_LOCKED;
 					break;
 				}
 
@@ -282,7 +282,7 @@ namespace Calnevan.HoroSchool.View {
 				nodeButton.NodeID = mapNodeID;
 
 				// Add the level info object for friend's portrait
-				if (levelID != 0) {
+				if (levelID != Constants.UNKNOWN_ID) {
 					LevelInfo current = nodeGameObject.AddComponent<LevelInfo>();
 					m_GameLevelInfo.Add(levelID, current);
 				}

@@ -871,7 +871,7 @@ namespace Calnevan.HoroSchool.View
 			}
 			int picNumber = this.m_GameLogicManager.UseItem(CostEffectiveItems.AUTO_FILLIN);
 			
-			if (picNumber == -1)
+			if (picNumber == Constants.INVALID_CHOICE_INDEX)
 			{
 				return;
 			}
@@ -890,7 +890,7 @@ namespace Calnevan.HoroSchool.View
 			int firstWrongIndex = this.m_GameLogicManager.FindFirstWrongAnswerIndex();
 
 			// If there is wrong one, replace it.
-			if(firstWrongIndex != -1 
+			if(firstWrongIndex != Constants.INVALID_CHOICE_INDEX 
 			   && this.m_GameLogicManager.RemovePickedChoice(firstWrongIndex) != string.Empty)
 			{
 				foreach (KeyValuePair<int, int> o in this.m_PickedChoiceObjectDictionary)
@@ -911,7 +911,7 @@ namespace Calnevan.HoroSchool.View
 			{
 				int slotNumberToOccupy = this.m_GameLogicManager.PickChoice(picNumber);
 
-				if (slotNumberToOccupy != -1)
+				if (slotNumberToOccupy != Constants.INVALID_CHOICE_INDEX)
 				{
 					// Remember the auto filled slot so that it can't be removed by the player.
 					this.m_AutoFillinAnswerSlotIndexList.Add(slotNumberToOccupy);
@@ -951,7 +951,7 @@ namespace Calnevan.HoroSchool.View
 			
 			int picNumber = this.m_GameLogicManager.UseItem(CostEffectiveItems.REMOVE_WRONG_CHOICE);
 
-			if (picNumber == -1)
+			if (picNumber == Constants.INVALID_CHOICE_INDEX)
 			{
 				return;
 			}
@@ -978,7 +978,7 @@ namespace Calnevan.HoroSchool.View
 			this.m_QuestionManager.GetNextStage(m_GameLogicManager.CurrentLevelID, m_GameLogicManager.CurrentStageID, 
 				out levelID, out stageID, m_PlayerManager.CompletedStages);		
 
-			if(levelID != 0 && stageID >= 0)
+			if(levelID != Constants.UNKNOWN_ID && stageID >= 0)
 			{
 				this.m_StatisticManager.SaveUsedItemHistory(CostEffectiveItems.SKIP_QUESTION,
 					this.m_GameLogicManager.CurrentLevelID, this.m_GameLogicManager.CurrentStageID);
