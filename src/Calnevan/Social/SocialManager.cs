@@ -6,7 +6,6 @@ using UnityEngine;
 namespace Calnevan.Social
 {
 
-    // not a static class: ShareDialog keeps a field of this type
     public class SocialManager : MonoBehaviour
     {
         private const string PACKAGE_LINE = "jp.naver.line.android";

@@ -520,7 +520,7 @@ namespace Calnevan.HoroSchool.View {
 		}
 		#endregion gui button handler.
 
-		#region plan 5 for money.
+		#region purchase.
 		private void AddCoinButtonClickHandler(MonoBehaviour sender, System.EventArgs args) {
 			m_PurchaseDialog.Show();
 		}
@@ -528,6 +528,6 @@ namespace Calnevan.HoroSchool.View {
 		private void OnPurchaseFinishedCallback(string result) {
 			DebugUtils.Log("OnBuyItemCallback: " + result);
 		}
-		#endregion plan 5 for money.
+		#endregion purchase.
 	}
 }
