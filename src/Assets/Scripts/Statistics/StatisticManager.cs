@@ -214,8 +214,7 @@ namespace Calnevan.HoroSchool.Statisitc {
 		}
 		protected Uri GetAPIURI(){
 			string url = Configuration.IS_SANDBOX ? Configuration.SANDBOX_STATISTIC_URL : Configuration.PRODUCTION_STATISTIC_URL;
-			Uri uri = new Uri(url);
-			return uri;
+			return new Uri(url);
 		}
 	}
 }

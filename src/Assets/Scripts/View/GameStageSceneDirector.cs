@@ -459,13 +459,12 @@ namespace Calnevan.HoroSchool.View
 		{
 			const string ENGLISH_AND_NUMBER_CHAR_POOL = "ABCDEFGHIJKLMNOPQRSTUVWXYZ1234567890";
 			bool isEnglishAndNumberChar = false;
-			string tmp = target.ToUpper();
+			string upperCaseTarget = target.ToUpper();
 
 			// Checking english and number character one by one.
-			int j = target.Length;
-			for (int i =0 ; i < j; i++)
+			for (int i =0 ; i < target.Length; i++)
 			{
-				string checkingChar = tmp.Substring(i ,1);
+				string checkingChar = upperCaseTarget.Substring(i ,1);
 				if (ENGLISH_AND_NUMBER_CHAR_POOL.Contains(checkingChar) )
 				{
 					isEnglishAndNumberChar = true;
@@ -481,8 +480,7 @@ namespace Calnevan.HoroSchool.View
 		/// <param name="target">Target.</param>
 		public bool IsEnglishAndNumberWord(string target)
 		{
-			int j = target.Length;
-			for (int i = 0 ; i < j; i++)
+			for (int i = 0 ; i < target.Length; i++)
 			{
 				if(!IsEnglishAndNumberChar(target[i].ToString()))
 				{
