@@ -33,8 +33,8 @@ namespace Calnevan.HoroSchool.GameQuestion
 
         public Stage GetStage(int stageID)
         {
-            Stage newStage = null;
-            return m_StageTable.TryGetValue(stageID, out newStage) ? newStage : null;
+            Stage stage = null;
+            return m_StageTable.TryGetValue(stageID, out stage) ? stage : null;
         }
 
         public int NumberOfStages

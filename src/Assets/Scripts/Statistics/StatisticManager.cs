@@ -29,15 +29,15 @@ namespace Calnevan.HoroSchool.Statisitc {
 				List<Hashtable> jsonData = new List<Hashtable>();
 				jsonString = MiniJSON.Json.Serialize(jsonData);
 			}
-			IList jsonData1 = MiniJSON.Json.Deserialize(jsonString) as IList;
+			IList historyList = MiniJSON.Json.Deserialize(jsonString) as IList;
 			var itemHistory = new Dictionary<string, object>(); 
 			itemHistory.Add(JSON_KEY_ITEM_ID,item_id);
 			itemHistory.Add(JSON_KEY_LEVEL_ID,level_id);
 			itemHistory.Add(JSON_KEY_STAGE_ID,stage_id);
-			jsonData1.Add(itemHistory);
-			PlayerPrefs.SetString(KEY_USED_ITEM_HISTORY, MiniJSON.Json.Serialize(jsonData1));
+			historyList.Add(itemHistory);
+			PlayerPrefs.SetString(KEY_USED_ITEM_HISTORY, MiniJSON.Json.Serialize(historyList));
 			PlayerPrefs.Save();
-			DebugUtils.Log("MiniJSON.Json.Serialize(jsonData)="+MiniJSON.Json.Serialize(jsonData1));
+			DebugUtils.Log("MiniJSON.Json.Serialize(jsonData)="+MiniJSON.Json.Serialize(historyList));
 		}
 		
 		public void SavePurchasedItemHistory (int item_id, int level_id, int stage_id){
@@ -46,13 +46,13 @@ namespace Calnevan.HoroSchool.Statisitc {
 				List<Hashtable> jsonData = new List<Hashtable>();
 				jsonString = MiniJSON.Json.Serialize(jsonData);
 			}
-			IList jsonData1 = MiniJSON.Json.Deserialize(jsonString) as IList;
+			IList historyList = MiniJSON.Json.Deserialize(jsonString) as IList;
 			var itemHistory = new Dictionary<string, object>(); 
 			itemHistory.Add(JSON_KEY_ITEM_ID,item_id);
 			itemHistory.Add(JSON_KEY_LEVEL_ID,level_id);
 			itemHistory.Add(JSON_KEY_STAGE_ID,stage_id);
-			jsonData1.Add(itemHistory);
-			PlayerPrefs.SetString(KEY_PURCHASED_ITEM_HISTORY, MiniJSON.Json.Serialize(jsonData1));
+			historyList.Add(itemHistory);
+			PlayerPrefs.SetString(KEY_PURCHASED_ITEM_HISTORY, MiniJSON.Json.Serialize(historyList));
 			PlayerPrefs.Save();
 		}
 		
@@ -62,13 +62,13 @@ namespace Calnevan.HoroSchool.Statisitc {
 				List<Hashtable> jsonData = new List<Hashtable>();
 				jsonString = MiniJSON.Json.Serialize(jsonData);
 			}
-			IList jsonData1 = MiniJSON.Json.Deserialize(jsonString) as IList;
+			IList historyList = MiniJSON.Json.Deserialize(jsonString) as IList;
 			var itemHistory = new Dictionary<string, object>(); 
 			itemHistory.Add(JSON_KEY_SHARE_ID,share_id);
 			itemHistory.Add(JSON_KEY_LEVEL_ID,level_id);
 			itemHistory.Add(JSON_KEY_STAGE_ID,stage_id);
-			jsonData1.Add(itemHistory);
-			PlayerPrefs.SetString(KEY_SHARED_LEVEL_HISTORY, MiniJSON.Json.Serialize(jsonData1));
+			historyList.Add(itemHistory);
+			PlayerPrefs.SetString(KEY_SHARED_LEVEL_HISTORY, MiniJSON.Json.Serialize(historyList));
 			PlayerPrefs.Save();
 		}
 		
@@ -78,12 +78,12 @@ namespace Calnevan.HoroSchool.Statisitc {
 				List<Hashtable> jsonData = new List<Hashtable>();
 				jsonString = MiniJSON.Json.Serialize(jsonData);
 			}
-			IList jsonData1 = MiniJSON.Json.Deserialize(jsonString) as IList;
+			IList historyList = MiniJSON.Json.Deserialize(jsonString) as IList;
 			var itemHistory = new Dictionary<string, object>(); 
 			itemHistory.Add(JSON_KEY_LEVEL_ID,level_id);
 			itemHistory.Add(JSON_KEY_STAGE_ID,stage_id);
-			jsonData1.Add(itemHistory);
-			PlayerPrefs.SetString(KEY_COMPLETED_LEVEL_HISTORY, MiniJSON.Json.Serialize(jsonData1));
+			historyList.Add(itemHistory);
+			PlayerPrefs.SetString(KEY_COMPLETED_LEVEL_HISTORY, MiniJSON.Json.Serialize(historyList));
 			PlayerPrefs.Save();
 		}
 		
